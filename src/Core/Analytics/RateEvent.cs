@@ -1,0 +1,22 @@
+namespace Zaltanix.Core.Analytics
+{
+	public class RateEvent : IEvent
+	{
+		public readonly string contentId;
+		public readonly string contentType;
+		public readonly float ratingValue;
+		public readonly float maxRatingValue;
+
+		/// <summary>
+		/// Both ratings default to 5, and the maximum is the first argument. Content id and type
+		/// are fixed to APP_RATE.
+		/// </summary>
+		public RateEvent (float newMaxRatingValue = 5f, float newRatingValue = 5f)
+		{
+			contentId = "APP_RATE";
+			contentType = "APP_RATE";
+			ratingValue = newRatingValue;
+			maxRatingValue = newMaxRatingValue;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+namespace Zaltanix.Zensabex
+{
+    public class ZensabexGameDynamicModel
+    {
+        public bool show;
+        public int game_id;
+        public int reward;
+        public string image;
+        public string store_ios;
+        public string store_android;
+        public string video;
+        public string game_name;
+
+        /// <summary>
+        /// A non-empty video makes the widget play it instead of downloading the image.
+        /// </summary>
+        public bool HasVideo()
+        {
+            return !string.IsNullOrEmpty(video);
+        }
+    }
+}
