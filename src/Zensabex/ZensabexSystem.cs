@@ -247,6 +247,9 @@ namespace Zaltanix.Zensabex
 
         public void OnWidgetInstall(string campaignID)
         {
+            var call = _zenject.Resolve<CallZensabexRegisterClickInstall>();
+            call.campaignID = campaignID;
+            call.Call((callObject) => { }, (callObject) => { });
         }
 		
         private Dictionary<string, ZensabexGameDynamicModel> TestZensabex()

@@ -161,7 +161,7 @@ namespace Zaltanix.Core.Analytics
 
 			if (checkoutInitiatedEvent != null)
 			{
-				SendCheckoutInitiatedEvent(checkoutInitiatedEvent);
+				return SendCheckoutInitiatedEvent(checkoutInitiatedEvent);
 			}
 			
 			if (rateEvent != null)
@@ -282,6 +282,15 @@ namespace Zaltanix.Core.Analytics
 
 		private bool SendCheckoutInitiatedEvent (CheckoutInitiatedEvent checkoutInitiatedEvent)
 		{
+			string eventName = "af_initiated_checkout";
+			Dictionary<string, string> parameters = new Dictionary<string, string>();
+			parameters.Add("af_content_type", checkoutInitiatedEvent.itemType);
+			parameters.Add("af_content_id", checkoutInitiatedEvent.itemId);
+			parameters.Add("af_currency", checkoutInitiatedEvent.currency);
+			parameters.Add("af_price", checkoutInitiatedEvent.price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			parameters.Add("af_payment_info_available", checkoutInitiatedEvent.isPaymentInfoAvailable.ToString());
+			AppsFlyer.trackRichEvent(eventName, parameters);
+			
 			return true;
 		}
 

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 
 namespace Zaltanix.Frameworks.Clans.Model
 {
-    public class ClanDynamicModel
+    public class ClanDynamicModel : IClan
     {
         public string id;
         public string name;

@@ -1,0 +1,12 @@
+namespace Zaltanix.Analytics.Settings
+{
+    using UnityEngine;
+
+    [CreateAssetMenu(fileName = "AppsFlyerSettings", menuName = "Zaltanix/AppsFlyer Settings")]
+    public class AppsFlyerSettings : ScriptableObject
+    {
+        public string AppKey;
+        public string AndroidId;
+        public string AppleId;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Zaltanix.Frameworks.Clans.Model
+{
+    public interface IClan
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Zaltanix.Frameworks.MVC
+{
+    public interface IModel
+    {
+    }
+}

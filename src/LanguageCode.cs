@@ -1,0 +1,7 @@
+namespace Zaltanix
+{
+    public enum LanguageCode
+    {
+        EN
+    }
+}

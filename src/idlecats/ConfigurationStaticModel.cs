@@ -1,0 +1,7 @@
+namespace zaltanix.idlecats
+{
+    public class ConfigurationStaticModel
+    {
+        public bool isZensaBexEnabled;
+    }
+}
