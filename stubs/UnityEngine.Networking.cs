@@ -1,10 +1,11 @@
 // Stand-in for Unity's web requests (UnityEngine.Networking): SendWebRequest really fetches the URL,
 // and finishes before it returns.
+using System;
 using System.Net.Http;
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		private static readonly HttpClient _client = new HttpClient();
 		private readonly string _url;
@@ -40,6 +41,11 @@ namespace UnityEngine.Networking
 				error = e.Message;
 			}
 			return this;
+		}
+
+		public void Dispose ()
+		{
+			downloadHandler = null;
 		}
 	}
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Threading.Tasks;
 using Xunit;
 using Zaltanix.Zensabex;
 using Zenject;
@@ -95,6 +97,26 @@ namespace Zaltanix.Tests
 			Assert.Equal(("missing", false, false), (Widgets.Item1.CampaignID, Widgets.Item1.IsShowingStaticImage, Widgets.Item1.IsVisible));
 			Assert.Contains("Failed to download image for missing with error HTTP/1.1 404", output.Error);
 			Assert.Empty(ServerAndStore(output.Out));
+		}
+
+		[Fact]
+		public void DisableWhileAnImageDownloadsLeavesItsWidgetHiddenAndEmpty ()
+		{
+			using var slow = new HttpListener();
+			slow.Prefixes.Add("http://127.0.0.1:" + (PORT + 1) + "/");
+			slow.Start();
+			var serving = Task.Run(() =>
+			{
+				var context = slow.GetContext();
+				_controller.DisableZensabex();
+				context.Response.Close();
+			});
+			_gameModel.zensabex = new Dictionary<string, ZensabexGameDynamicModel> { { "image", new ZensabexGameDynamicModel { show = true, game_id = 5, image = "http://127.0.0.1:" + (PORT + 1) + "/cat.png" } } };
+
+			Capture(_controller.EnableZensabex);
+
+			serving.Wait();
+			Assert.Equal((null, false, false), (Widgets.Item1.CampaignID, Widgets.Item1.IsShowingStaticImage, Widgets.Item1.IsVisible));
 		}
 
 		[Fact]

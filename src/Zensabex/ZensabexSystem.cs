@@ -175,7 +175,7 @@ namespace Zaltanix.Zensabex
 
             if (routineInfo != null)
             {
-                var request = UnityWebRequestTexture.GetTexture(routineInfo.model.image);
+                using var request = UnityWebRequestTexture.GetTexture(routineInfo.model.image);
 
                 yield return request.SendWebRequest();
 
@@ -183,7 +183,7 @@ namespace Zaltanix.Zensabex
                 {
                     Debug.LogError("#ZensaBex# Failed to download image for " + key + " with error " + request.error);
                 }
-                else
+                else if (GetZensabexData(key) == routineInfo)
                 {
                     Debug.Log("#ZensaBex# Image for " + key + " downloaded correctly.");
                     routineInfo.iconTexture = (request.downloadHandler as DownloadHandlerTexture).texture;
