@@ -111,7 +111,9 @@ namespace Zaltanix.Tests
 				_controller.DisableZensabex();
 				context.Response.Close();
 			});
-			_gameModel.zensabex = new Dictionary<string, ZensabexGameDynamicModel> { { "image", new ZensabexGameDynamicModel { show = true, game_id = 5, image = "http://127.0.0.1:" + (PORT + 1) + "/cat.png" } } };
+			var campaign = Campaign(5);
+			campaign.image = "http://127.0.0.1:" + (PORT + 1) + "/cat.png";
+			_gameModel.zensabex = new Dictionary<string, ZensabexGameDynamicModel> { { "image", campaign } };
 
 			Capture(_controller.EnableZensabex);
 
