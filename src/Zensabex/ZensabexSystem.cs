@@ -277,13 +277,13 @@ namespace Zaltanix.Zensabex
             public string campaignID;
             public ZensabexGameDynamicModel model;
 
-            public ZensabexData(int indexWidget, Action<int> call, bool finished, ZensabexWidget zensabexWidget, ZensabexGameDynamicModel codiModel, string campaign)
+            public ZensabexData(int indexWidget, Action<int> call, bool finished, ZensabexWidget zensabexWidget, ZensabexGameDynamicModel model, string campaign)
             {
                 index = indexWidget;
                 callback = call;
                 routineFinished = finished;
                 this.zensabexWidget = zensabexWidget;
-                this.model = codiModel;
+                this.model = model;
                 this.campaignID = campaign;
             }
 
