@@ -38,7 +38,7 @@ namespace Zaltanix.Zensabex
             string abTest = IsTestABDisablingZensabex() ? "NoZensabex" : "Zensabex";
             GameAnalyticsSDK.GameAnalytics.SetCustomDimension01(abTest);
         }
-        private bool HasBeenTestABInitlialized()
+        private bool HasBeenTestABInitialized()
         {
             return true;
         }
@@ -46,7 +46,7 @@ namespace Zaltanix.Zensabex
         {
             return false;
         }
-        private bool ShouldShowAdd(ZensabexGameDynamicModel model)
+        private bool ShouldShowAd(ZensabexGameDynamicModel model)
         {
             var config = staticModel.GetConfiguration();
             if(config.isZensaBexEnabled == false)
@@ -112,7 +112,7 @@ namespace Zaltanix.Zensabex
                 }
                 Debug.Log("#ZensaBex# Trying to start widget for add " + campaign);
 				
-                if (ShouldShowAdd(model))
+                if (ShouldShowAd(model))
                 {
 					Debug.Log("#ZensaBex# Add " + campaign + " should be shown.");
 
