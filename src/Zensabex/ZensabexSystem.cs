@@ -223,12 +223,7 @@ namespace Zaltanix.Zensabex
             {
                 zensabexData.TryGetValue(key, out routineInfo);
             }
-
-            if (routineInfo != null)
-            {
-                return routineInfo;
-            }
-            return null;
+            return routineInfo;
         }
 
         public void OnWidgetEnable(string campaignID)
