@@ -91,9 +91,9 @@ namespace Zaltanix.Core.Analytics
 		{
 		
 			// Only Addition gets a plus; every other operation gets a minus.
-			string rEvent = resourceEvent.OperationType == ResourceEvent.EType.Addition ? "+" : "-";
+			string sign = resourceEvent.OperationType == ResourceEvent.EType.Addition ? "+" : "-";
 			string final = string.Format("#Analytics#[Resource -> {0}{1} {2} in {3} ({4})",
-				rEvent,
+				sign,
 				resourceEvent.ResourceAmount,
 				resourceEvent.ResourceType,
 				resourceEvent.ItemId,
