@@ -35,7 +35,7 @@ namespace Zaltanix.Zensabex
 			}
 			// Hidden widgets are filled first; EnableSystem returns early if already initialized,
 			// so repeat calls only resume videos.
-			_zensabexSystem.EnableSystem(widgets, OnImageUploadedCallback);
+			_zensabexSystem.EnableSystem(widgets, OnImageLoadedCallback);
 
 			foreach (var widget in widgets)
 			{
@@ -66,7 +66,7 @@ namespace Zaltanix.Zensabex
 		/// Receives the widget index passed by ZensabexSystem when an image or video is ready;
 		/// out-of-range indexes are ignored, so widgets stay hidden until their content arrives.
 		/// </summary>
-		private void OnImageUploadedCallback(int widgetIndex)
+		private void OnImageLoadedCallback(int widgetIndex)
 		{
 			if (widgetIndex >= 0 && widgetIndex < widgets.Count)
 			{
